@@ -276,9 +276,9 @@ namespace Radius.SiriusCAD.Cloud.Common
 
 		public IList<string> SCLStrings { get; private set; } = new List<string>();
 
-		public IList<HWInput> DiscreteInputs { get; private set; } = new List<HWInput>();
+		public IList<CDUInputDescriptor> DiscreteInputs { get; private set; } = new List<CDUInputDescriptor>();
 
-		public IList<HWInput> AnalogInputs { get; private set; } = new List<HWInput>();
+		public IList<CDUInputDescriptor> AnalogInputs { get; private set; } = new List<CDUInputDescriptor>();
 
 		/// <summary>
 		/// File name for export is the origin text as is, with no sanitizing.
@@ -293,7 +293,7 @@ namespace Radius.SiriusCAD.Cloud.Common
 		/// Description falls back from current language to default language and ends as empty
 		/// string, never null; a missing name attribute throws.
 		/// </summary>
-		private static HWInput ParseInput(XElement inXE, string currentLang, string defaultLang)
+		private static CDUInputDescriptor ParseInput(XElement inXE, string currentLang, string defaultLang)
 		{
 			string name = inXE.Attribute("name")?.Value;
 			if (name == null)
@@ -329,7 +329,7 @@ namespace Radius.SiriusCAD.Cloud.Common
 				}
 			}
 
-			return new HWInput(name, desc);
+			return new CDUInputDescriptor { Name = name, Desc = desc };
 		}
 
 		public override string ToString()

@@ -99,4 +99,38 @@ namespace Radius.SiriusCAD.Cloud.Common
 		{
 		}
 	}
+
+	[Serializable]
+	public class RepositoryException : ApplicationException
+	{
+		public RepositoryException()
+		{
+		}
+		public RepositoryException(string message) : base(message)
+		{
+		}
+		public RepositoryException(string message, Exception innerException) : base(message, innerException)
+		{
+		}
+		public RepositoryException(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+	}
+
+	[Serializable]
+	public class WebServiceModelException : ApplicationException
+	{
+		public WebServiceModelException()
+		{
+		}
+		public WebServiceModelException(string message) : base(message)
+		{
+		}
+		public WebServiceModelException(string message, Exception innerException) : base(message, innerException)
+		{
+		}
+		public WebServiceModelException(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+	}
 } // Radius.SiriusCAD.Cloud.Common

@@ -29,7 +29,7 @@ namespace Radius.SiriusCAD.Cloud.Common.WebServiceModel
             }
             catch (Exception ex)
             {
-                throw new ArgumentException("GuadrKey FromXML parse error", ex);
+                throw new ArgumentException("GuardKey FromXML parse error", ex);
             }
         }
 

@@ -1,0 +1,7 @@
+namespace Radius.SiriusCAD.Cloud.Common
+{
+	public enum ReposInterface
+	{
+		Unknown = 0
+	}
+} // Radius.SiriusCAD.Cloud.Common
