@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
-using Radius.SiriusCAD.Cloud.Common;
 using Xunit;
 
 namespace Radius.SiriusCAD.Cloud.Common.Tests
@@ -13,6 +12,7 @@ namespace Radius.SiriusCAD.Cloud.Common.Tests
 	public class CommonTests
 	{
 		const string ManifestPath = "manifest.xml";
+		const string FBFields = "<category>Logic</category><name>AND2</name><typeName>And2</typeName>";
 
 		static T InCulture<T>(string culture, Func<T> read)
 		{
@@ -35,9 +35,9 @@ namespace Radius.SiriusCAD.Cloud.Common.Tests
 			return InCulture("de-DE", () => CDUInfo.FromXML(xe));
 		}
 
-		static XElement Template(string root, string defaultLang, string fields, string desc, string palettePath)
+		static XElement Template(string root, string fields, string desc, string palettePath)
 		{
-			return XElement.Parse("<" + root + " id=\"0f8fad5b-d9cb-469f-a165-70867728950e\" defaultLang=\"" + defaultLang + "\"><summary>" + fields +
+			return XElement.Parse("<" + root + " id=\"0f8fad5b-d9cb-469f-a165-70867728950e\" defaultLang=\"en\"><summary>" + fields +
 				"<desc>" + desc + "</desc><palettePath>" + palettePath + "</palettePath></summary></" + root + ">");
 		}
 
@@ -120,8 +120,7 @@ namespace Radius.SiriusCAD.Cloud.Common.Tests
 		[Fact]
 		public void FBCodedTemplateLoadsLocalizedFields()
 		{
-			const string fields = "<category>Logic</category><name>AND2</name><typeName>And2</typeName>";
-			var info = InCulture("ru-RU", () => FBCodedTemplateInfo.Load(Template("fb", "en", fields,
+			var info = InCulture("ru-RU", () => FBCodedTemplateInfo.Load(Template("fb", FBFields,
 				"<local lang=\"en\">And gate</local><local lang=\"ru-RU\">Логическое И</local>", "<local lang=\"en\">Logic/And</local>")));
 
 			Assert.Equal(new Guid("0f8fad5b-d9cb-469f-a165-70867728950e"), info.Id);
@@ -135,19 +134,18 @@ namespace Radius.SiriusCAD.Cloud.Common.Tests
 		[Fact]
 		public void FBCodedTemplateWithoutFieldThrowsRepositoryException()
 		{
-			const string fields = "<category>Logic</category><name>AND2</name><typeName>And2</typeName>";
 			const string local = "<local lang=\"en\">x</local>";
 			Func<XElement, FBCodedTemplateInfo> load = xe => InCulture("de-DE", () => FBCodedTemplateInfo.Load(xe));
 
-			Assert.Equal("desc", Assert.Throws<RepositoryException>(() => load(Template("fb", "en", fields, "<local lang=\"fr\">x</local>", local))).Message);
-			Assert.Equal("palettePath", Assert.Throws<RepositoryException>(() => load(Template("fb", "en", fields, local, "<local lang=\"en-GB\">x</local>"))).Message);
-			Assert.IsType<NullReferenceException>(Assert.Throws<RepositoryException>(() => load(Template("fb", "en", "", local, local))).InnerException);
+			Assert.Equal("desc", Assert.Throws<RepositoryException>(() => load(Template("fb", FBFields, "<local lang=\"fr\">x</local>", local))).Message);
+			Assert.Equal("palettePath", Assert.Throws<RepositoryException>(() => load(Template("fb", FBFields, local, "<local lang=\"en-GB\">x</local>"))).Message);
+			Assert.IsType<NullReferenceException>(Assert.Throws<RepositoryException>(() => load(Template("fb", "", local, local))).InnerException);
 		}
 
 		[Fact]
 		public void LNTemplateLoadsWithOptionalRepositoryId()
 		{
-			var xe = Template("ln", "en", "<lnClass>XCBR</lnClass>", "<local lang=\"en\">Breaker</local>", "<local lang=\"en\">Switchgear</local>");
+			var xe = Template("ln", "<lnClass>XCBR</lnClass>", "<local lang=\"en\">Breaker</local>", "<local lang=\"en\">Switchgear</local>");
 			var info = InCulture("de-DE", () => LNTemplateInfo.Load(xe));
 			Assert.Equal(Guid.Empty, info.RepositoryId);
 			Assert.Equal("XCBR", info.LNClass);

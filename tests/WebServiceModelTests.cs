@@ -13,13 +13,11 @@ namespace Radius.SiriusCAD.Cloud.Common.Tests
         /// </summary>
         static T RoundTrip<T>(T record) where T : new()
         {
-            var element = new XElement("record");
-            ((dynamic)record).ToXML(element);
+            var element = ToXML(record);
             var copy = new T();
             ((dynamic)copy).FromXML(element);
             Assert.Equal(record, copy);
-            var again = new XElement("record");
-            ((dynamic)copy).ToXML(again);
+            var again = ToXML(copy);
             Assert.True(XNode.DeepEquals(element, again), element + " != " + again);
             return copy;
         }
