@@ -42,6 +42,13 @@ namespace Radius.SiriusCAD.Cloud.Common.Tests
             var copy = RoundTrip(company);
             copy.PropResources[1].Key = (int)Company.PropertyKey.ACTUAL_ADDR;
             Assert.NotEqual(company, copy);
+
+            // Reparsing replaces the lists, and a missing defaultLang falls back to "ru".
+            var element = ToXML(company);
+            element.Attribute("defaultLang").Remove();
+            copy.FromXML(element);
+            company.DefaultLang = "ru";
+            Assert.True(copy.Equals(company));
         }
 
         [Theory]
@@ -67,6 +74,12 @@ namespace Radius.SiriusCAD.Cloud.Common.Tests
             var copy = RoundTrip(employee);
             copy.NickNameResources[1].Lang = "uk";
             Assert.NotEqual(employee, copy);
+
+            var element = ToXML(employee);
+            element.Attribute("defaultLang").Remove();
+            copy.FromXML(element);
+            employee.DefaultLang = "ru";
+            Assert.True(copy.Equals(employee));
         }
 
         [Fact]
@@ -87,6 +100,8 @@ namespace Radius.SiriusCAD.Cloud.Common.Tests
             var copy = RoundTrip(employee);
             copy.Roles[2].Roles = 5;
             Assert.NotEqual(employee, copy);
+            copy.FromXML(ToXML(employee));
+            Assert.Equal(employee, copy);
 
             var license = new Identity { Id = 2, CompanyId = 7, License = new License { Id = 9, RecVersion = 1 } };
             Assert.Equal(IdentityKind.License, RoundTrip(license).IdentityKind);
@@ -127,6 +142,8 @@ namespace Radius.SiriusCAD.Cloud.Common.Tests
             var copy = RoundTrip(resources);
             copy.LNTemplateRepositoryRoles[0].RepositoryId = Guid.NewGuid();
             Assert.NotEqual(resources, copy);
+            copy.FromXML(ToXML(resources));
+            Assert.Equal(resources, copy);
 
             foreach (var node in new[] { "identityParams", "cduRepositoryRoles", "fbCodedTemplateRepositoryRoles", "lnTemplateRepositoryRoles" })
             {

@@ -20,9 +20,8 @@ namespace Radius.SiriusCAD.Cloud.Common.WebServiceModel
         }
 
         /// <summary>
-        /// Appends to the existing role lists without clearing them first, so calling it twice on
-        /// one instance duplicates entries. All four child nodes must be present, though a node may
-        /// have no items.
+        /// Replaces the role lists, so calling it twice on one instance keeps no old entries. All four
+        /// child nodes must be present, though a node may have no items.
         /// </summary>
         public void FromXML(XElement element)
         {
@@ -34,6 +33,9 @@ namespace Radius.SiriusCAD.Cloud.Common.WebServiceModel
                 if (identityParamsNode == null)
                     throw new WebServiceModelException("xml node 'identityParams' not found");
                 IdentityParams.FromXML(identityParamsNode);
+                CDURepositoryRoles.Clear();
+                FBCodedTemplateRepositoryRoles.Clear();
+                LNTemplateRepositoryRoles.Clear();
 
                 XElement cduRepositoryRolesNode = element.Element("cduRepositoryRoles");
                 if (cduRepositoryRolesNode == null)

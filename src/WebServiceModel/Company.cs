@@ -55,12 +55,14 @@ namespace Radius.SiriusCAD.Cloud.Common.WebServiceModel
                 // The enum name is parsed case-insensitively, which matches how ToXML writes enums
                 // as their names.
                 this.PublicLevel = (PublicLevel)Enum.Parse(typeof(PublicLevel), element.Attribute("publicLevel").Value, true);
-                // A missing defaultLang yields null, which replaces the "ru" default and makes
-                // Equals throw on this instance.
-                this.DefaultLang = (String)element.Attribute("defaultLang");
+                // A missing defaultLang falls back to the "ru" default.
+                this.DefaultLang = (String)element.Attribute("defaultLang") ?? "ru";
 
-                // Items are appended, so parsing into an instance that already holds data keeps
-                // the old entries.
+                // The lists are replaced, so parsing into an instance that already holds data
+                // keeps no old entries.
+                this.NameResources.Clear();
+                this.PropResources.Clear();
+                this.RolesAreas.Clear();
                 foreach (XElement item in element.Element("nameResources").Elements("item"))
                 {
                     LocalStringItem nameResource = new LocalStringItem();
@@ -149,7 +151,7 @@ namespace Radius.SiriusCAD.Cloud.Common.WebServiceModel
                 return false;
             if (!this.PublicLevel.Equals(comp.PublicLevel))
                 return false;
-            // Throws NullReferenceException when DefaultLang is null on this side.
+            // Throws NullReferenceException when DefaultLang has been set to null on this side.
             if (!this.DefaultLang.Equals(comp.DefaultLang))
                 return false;
             if (!this.NameResources.All(comp.NameResources.Contains) || this.NameResources.Count != comp.NameResources.Count)

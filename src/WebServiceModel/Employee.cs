@@ -41,8 +41,11 @@ namespace Radius.SiriusCAD.Cloud.Common.WebServiceModel
             try
             {
                 this.Id = (int?)element.Attribute("id");
-                // A missing attribute sets DefaultLang to null, which replaces the "ru" default.
-                this.DefaultLang = (String)element.Attribute("defaultLang");
+                // A missing attribute falls back to the "ru" default.
+                this.DefaultLang = (String)element.Attribute("defaultLang") ?? "ru";
+
+                this.NickNameResources.Clear();
+                this.PropResources.Clear();
 
                 foreach (XElement item in element.Element("nickNameResources").Elements("item"))
                 {
@@ -98,8 +101,8 @@ namespace Radius.SiriusCAD.Cloud.Common.WebServiceModel
         }
 
         /// <summary>
-        /// Resource lists are compared by count and membership, regardless of order. A null
-        /// DefaultLang here throws.
+        /// Resource lists are compared by count and membership, regardless of order. A DefaultLang
+        /// set to null here throws.
         /// </summary>
         public override bool Equals(object obj)
         {

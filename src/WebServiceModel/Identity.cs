@@ -56,6 +56,7 @@ namespace Radius.SiriusCAD.Cloud.Common.WebServiceModel
                 this.CompanyId = (int)element.Attribute("companyId");
                 this.BehaviorFlags = (BehaviorFlags)Enum.Parse(typeof(BehaviorFlags), element.Attribute("behaviorFlags").Value, true);
 
+                this.Roles.Clear();
                 foreach (XElement item in element.Element("roles").Elements("item"))
                 {
                     IdentityRoles roles = new IdentityRoles();
