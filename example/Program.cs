@@ -1,5 +1,4 @@
 using System;
-using Radius.SiriusCAD.Cloud.Common;
 
 namespace Radius.SiriusCAD.Cloud.Common.Example
 {
@@ -12,7 +11,7 @@ namespace Radius.SiriusCAD.Cloud.Common.Example
 		{
 			try
 			{
-				Console.WriteLine(CDUInfo.FromFile(args[0]).ToString());
+				Console.WriteLine(CDUInfo.FromFile(args[0]));
 				return 0;
 			}
 			catch (RepositoryException exc)

@@ -315,7 +315,7 @@ namespace Radius.SiriusCAD.Cloud.Common
 				}
 				// An empty description found for the current language also triggers the
 				// default-language lookup.
-				if ((string.Empty == desc))
+				if (desc == string.Empty)
 				{
 					foreach (var e in descXE.Elements("local"))
 					{

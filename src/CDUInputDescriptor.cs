@@ -11,11 +11,11 @@ namespace Radius.SiriusCAD.Cloud.Common {
         {
         }
 
-        public System.String Name { get; set; } = null;
+        public string Name { get; set; }
 
-        public System.String DataType { get; set; } = null;
+        public string DataType { get; set; }
 
-        public System.String Desc { get; set; } = null;
+        public string Desc { get; set; }
 
         public int CompareTo(CDUInputDescriptor other)
         {

@@ -26,7 +26,7 @@ namespace Radius.SiriusCAD.Cloud.Common
 				string name = sum.Element("name").Value;
 				string typeName = sum.Element("typeName").Value;
 
-				string currentLang = System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
+				string currentLang = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
 				string desc = null;
 				// Lookup order is current language by prefix, then defaultLang exactly; the "lang"
 				// attribute is required on every local element.

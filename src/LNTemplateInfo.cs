@@ -26,7 +26,7 @@ namespace Radius.SiriusCAD.Cloud.Common
 				XElement sum = xe.Element("summary");
 				string lnClass = sum.Element("lnClass").Value;
 
-				string currentLang = System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
+				string currentLang = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
 				string desc = null;
 				foreach (XElement e in sum.Element("desc").Elements("local"))
 				{

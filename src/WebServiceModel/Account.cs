@@ -56,7 +56,7 @@ namespace Radius.SiriusCAD.Cloud.Common.WebServiceModel
 			{
 				element.Add(new XAttribute("id", this.Id));
 			}
-			if (!(this.Login == null))
+			if (this.Login != null)
 			{
 				element.Add(new XAttribute("login", this.Login));
 			}

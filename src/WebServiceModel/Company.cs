@@ -91,7 +91,7 @@ namespace Radius.SiriusCAD.Cloud.Common.WebServiceModel
             }
             catch (Exception ex)
             {
-                throw new System.ArgumentException("Company FromXML parse error", ex);
+                throw new ArgumentException("Company FromXML parse error", ex);
             }
         }
 

@@ -65,7 +65,7 @@ namespace Radius.SiriusCAD.Cloud.Common.WebServiceModel
             }
             catch (Exception ex)
             {
-                throw new System.ArgumentException("Employee FromXML parse error", ex);
+                throw new ArgumentException("Employee FromXML parse error", ex);
             }
         }
 
