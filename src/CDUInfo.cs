@@ -56,8 +56,7 @@ namespace Radius.SiriusCAD.Cloud.Common
 				{
 					throw new ApplicationException("atribute \"typeId\" not found");
 				}
-				var typeId = Guid.Empty;
-				if (!Guid.TryParse(att.Value, out typeId))
+				if (!Guid.TryParse(att.Value, out Guid typeId))
 				{
 					throw new ApplicationException("atribute \"typeId\" is invalid");
 				}
@@ -215,8 +214,7 @@ namespace Radius.SiriusCAD.Cloud.Common
 					{
 						foreach (var disInXE in disXE.Elements("input"))
 						{
-							var hwInput = ParseInput(disInXE, currentLang, defLang);
-							ret.DiscreteInputs.Add(hwInput);
+							ret.DiscreteInputs.Add(ParseInput(disInXE, currentLang, defLang));
 						}
 					}
 
@@ -225,8 +223,7 @@ namespace Radius.SiriusCAD.Cloud.Common
 					{
 						foreach (var aInXE in aXE.Elements("input"))
 						{
-							var hwInput = ParseInput(aInXE, currentLang, defLang);
-							ret.AnalogInputs.Add(hwInput);
+							ret.AnalogInputs.Add(ParseInput(aInXE, currentLang, defLang));
 						}
 					}
 				}

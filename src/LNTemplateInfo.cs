@@ -18,9 +18,8 @@ namespace Radius.SiriusCAD.Cloud.Common
 			try
 			{
 				Guid id = Guid.Parse(xe.Attribute("id").Value);
-				Guid repositoryId = Guid.Empty;
 				// Missing or invalid repositoryId leaves Guid.Empty rather than failing.
-				Guid.TryParse(xe.Attribute("repositoryId")?.Value, out repositoryId);
+				Guid.TryParse(xe.Attribute("repositoryId")?.Value, out Guid repositoryId);
 				string defLang = xe.Attribute("defaultLang").Value;
 
 				XElement sum = xe.Element("summary");
